@@ -1,0 +1,18 @@
+using UnityEngine;
+[RequireComponent(typeof(Camera))]
+public class EnableCameraDepthInForward : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+        Set();
+    }
+    void Set()
+    {
+        // Adds depth only when no mode is set, so any existing mode is kept.
+        if (GetComponent<Camera>().depthTextureMode == DepthTextureMode.None)
+        {
+            GetComponent<Camera>().depthTextureMode = DepthTextureMode.Depth;
+        }
+    }
+}
