@@ -1,0 +1,7 @@
+/// <summary>
+/// 1 while a transaction is under way, 0 otherwise.
+/// </summary>
+public class TransactionalProcess
+{
+    public static int isActive = 0;
+}
