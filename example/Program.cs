@@ -2,6 +2,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -28,8 +29,17 @@ public static class Program
                 Scenes.Run(float.Parse(Arg("seconds", "33")));
                 Scenes.PrintShoot(s);
                 break;
+            case "ranking":
+                Scenes.BuildRanking();
+                Scenes.Run(0.1f);
+                break;
+            case "image":
+                RawImage image = Scenes.BuildImage();
+                Scenes.Run(0.1f);
+                Console.WriteLine(image.texture == null ? "sin imagen" : "imagen: " + ((Texture2D)image.texture).GetRawTextureData().Length + " bytes");
+                break;
             default:
-                Console.WriteLine("scenes: menu [initAge=1990] [seconds=1] [share=N] [clear=yes] | shoot [touch=Ball] [contacts=1] [camera=None] [seconds=33]");
+                Console.WriteLine("scenes: menu [initAge=1990] [seconds=1] [share=N] [clear=yes] | shoot [touch=Ball] [contacts=1] [camera=None] [seconds=33] | ranking | image");
                 break;
         }
     }

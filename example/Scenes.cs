@@ -145,4 +145,26 @@ public static class Scenes
         Console.WriteLine("SensorActivado: " + SensorDeDisparo.SensorActivado);
         Console.WriteLine("tiros reportados: " + _s.reset.shotsFinished + (_s.reset.shotsFinished > 0 ? " (gol " + _s.reset.lastIsGoal + ", " + _s.reset.lastArea + ")" : "") + ", TocandoBalon " + (_s.ballTouch.gameObject.activeSelf ? "activo" : "inactivo"));
     }
+
+    /// <summary>The ranking screen: the data script and the script that asks for the ranking and logs it.</summary>
+    public static GameObject BuildRanking()
+    {
+        GameObject root = new GameObject("Ranking");
+        root.SetActive(false);
+        Add<GetJsonDataScript>("GetJsonDataScript", root);
+        Add<ExampleUseScript>("ExampleUseScript", root);
+        root.SetActive(true);
+        return root;
+    }
+
+    /// <summary>A RawImage that downloads its picture.</summary>
+    public static RawImage BuildImage()
+    {
+        GameObject root = new GameObject("Imagen");
+        root.SetActive(false);
+        RawImage image = Add<RawImage>("RawImage", root);
+        image.gameObject.AddComponent<testDownloadimg>();
+        root.SetActive(true);
+        return image;
+    }
 }
