@@ -1,6 +1,7 @@
 // The host's part: builds each scene in code as the engine would load it (objects, components, inspector fields),
 // runs frames and prints what the screen shows. Sprites are blank placeholders with names.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using MaterialUI;
 using UnityEngine;
@@ -30,6 +31,14 @@ public static class Scenes
         public Collider ball;
     }
 
+    public class Chat
+    {
+        public GameObject root;
+        public ChatController controller;
+        public RoomView room;
+        public NavigationTapSelected nav;
+    }
+
     /// <summary>A new object holding a T under the parent; it wakes when the parent is active.</summary>
     public static T Add<T>(string _name, GameObject _parent) where T : Component, new()
     {
@@ -39,6 +48,16 @@ public static class Scenes
         go.transform.SetParent(_parent.transform);
         go.SetActive(true);
         return c;
+    }
+
+    /// <summary>The app's data manager and the singleton that hands it on.</summary>
+    static DataApp2 AppData(GameObject _root)
+    {
+        DataApp2 dataApp = Add<DataApp2>("DataApp2", _root);
+        dataApp.loading = Add<Image>("loading", _root).gameObject;
+        dataApp.loading.SetActive(false);
+        Add<SinglentonManager>("SinglentonManager", _root).DataAppManager = dataApp;
+        return dataApp;
     }
 
     public static void Run(float _seconds)
@@ -51,10 +70,7 @@ public static class Scenes
     {
         Menu m = new Menu { root = new GameObject("Menu") };
         m.root.SetActive(false);
-        m.dataApp = Add<DataApp2>("DataApp2", m.root);
-        m.dataApp.loading = Add<Image>("loading", m.root).gameObject;
-        m.dataApp.loading.SetActive(false);
-        Add<SinglentonManager>("SinglentonManager", m.root).DataAppManager = m.dataApp;
+        m.dataApp = AppData(m.root);
 
         NivelesTirosLibres l = m.levels = Add<NivelesTirosLibres>("NivelesTirosLibres", m.root);
         l.estrellaDorada = new Sprite { name = "estrellaDorada" };
@@ -68,9 +84,8 @@ public static class Scenes
                 star.sprite = new Sprite { name = "estrellaGris" };
                 star.color = new Color(1, 1, 1, 0.5f);
             }
-            typeof(NivelesTirosLibres).GetField("nivel" + n).SetValue(l, nivel);
-            typeof(NivelesTirosLibres).GetField("nivel" + n + "Estrellas").SetValue(l, new Sprite { name = "nivel" + n + "Estrellas" });
-            if (n > 1) typeof(NivelesTirosLibres).GetField("nivel" + n + "Activo").SetValue(l, new Sprite { name = "nivel" + n + "Activo" });
+            foreach (string field in new[] { "nivel" + n, "nivel" + n + "Estrellas", "nivel" + n + "Activo" })
+                typeof(NivelesTirosLibres).GetField(field)?.SetValue(l, field == "nivel" + n ? nivel : new Sprite { name = field });
         }
         l.resplandores = Enumerable.Range(0, 5).Select(i => Add<Image>("resplandor" + i, l.gameObject)).ToArray();
 
@@ -166,5 +181,73 @@ public static class Scenes
         image.gameObject.AddComponent<testDownloadimg>();
         root.SetActive(true);
         return image;
+    }
+
+    /// <summary>The chat with its views; it opens one room as one member, as the rooms list would.</summary>
+    public static Chat BuildChat(int _member, int _chat, string _api)
+    {
+        Chat c = new Chat { root = new GameObject("Chat") };
+        c.root.SetActive(false);
+        AppData(c.root);
+        Add<DataApp>("DataApp", c.root);
+        ApiChat api = Add<ApiChat>("ApiChat", c.root);
+        api.url = _api;
+        ChatController cc = c.controller = Add<ChatController>("ChatController", c.root);
+        cc.muroAmarillo = new Rooms { ChatId = 1004 };
+        cc.warning = Add<Text>("aviso", c.root);
+        cc.warning.gameObject.SetActive(false);
+        cc.cp = Add<ConfirmPanel>("confirmar", c.root);
+        cc.cp.question = Add<Text>("pregunta", cc.cp.gameObject);
+        cc.cp.okBtn = Add<Button>("ok", cc.cp.gameObject);
+        cc.cp.cancelBtn = Add<Button>("cancel", cc.cp.gameObject);
+        cc.cp.gameObject.SetActive(false);
+        c.nav = Add<NavigationTapSelected>("navegacion", c.root);
+        c.nav.tabs = Enum.GetNames(typeof(VIEW_CHAT)).Select(n => Add<Toggle>("tab" + n, c.nav.gameObject)).ToArray();
+        TitleBtns titleBtns = Add<TitleBtns>("titulo", c.root);
+        titleBtns.addMemberBtn = Add<Button>("addMemberBtn", titleBtns.gameObject);
+        titleBtns.backBtn = Add<Button>("backBtn", titleBtns.gameObject);
+        titleBtns.SettingsBtn = Add<Toggle>("SettingsBtn", titleBtns.gameObject);
+
+        RoomView room = c.room = Add<RoomView>("ROOM", c.root);
+        cc.views = Enum.GetNames(typeof(VIEW_CHAT)).Take(4).Select(n => Add<selectTab>(n, c.root).gameObject).Append(room.gameObject).ToArray();
+        room.titleBtns = titleBtns;
+        room.title = Add<Text>("title", room.gameObject);
+        room.inputF = Add<MyInputField>("inputF", room.gameObject);
+        foreach (string button in new[] { "buttonSend", "btnBlocks", "btnInvites", "btnEdit", "btnExit" })
+            typeof(RoomView).GetField(button).SetValue(room, Add<Button>(button, room.gameObject));
+        room.instructions = Add<Image>("instructions", room.gameObject).gameObject;
+        Button viewed = Add<Button>("instructionsOk", room.instructions);
+        viewed.onClick.AddListener(room.ViewedInstructions);
+        viewed.onClick.AddListener(() => room.instructions.SetActive(false));
+        room.instructions.SetActive(false);
+        GameObject cards = Add<Image>("cards", room.gameObject).gameObject;
+        room.cardLocalPrefab = Card("cardLocal", cards);
+        room.cardRemotePrefab = Card("cardRemote", cards);
+        foreach (GameObject view in cc.views.Skip(1)) view.SetActive(false);
+        Add<TestRanking>("TestRanking", c.root);
+        c.root.SetActive(true);
+
+        api.StartCoroutine(api.GET((ChatsMembersList _links) =>
+        {
+            if (_links == null || _links.list.Count == 0)
+            {
+                Console.WriteLine("El miembro " + _member + " no está en la sala " + _chat);
+                return;
+            }
+            cc.myUserIDchat = _member;
+            cc.me = _links.list[0].Members;
+            cc.actualRoom = _links.list[0].Chats;
+            cc.ActiveView(VIEW_CHAT.ROOM);
+        }, PCI.CHATS_MEMBERS, new List<Parameter> { new Parameter("ChatId", _chat), new Parameter("MemberId", _member) }));
+        return c;
+    }
+
+    static CardChat Card(string _name, GameObject _parent)
+    {
+        CardChat card = Add<CardChat>(_name, _parent);
+        card.memberName = Add<Text>("memberName", card.gameObject);
+        card.message = Add<Text>("message", card.gameObject);
+        card.gameObject.SetActive(false);
+        return card;
     }
 }

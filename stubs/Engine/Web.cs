@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's web requests (WWW) over HttpClient. A request is answered when it is made; the
+// Stand-in for the Unity engine's web requests (WWW, UnityWebRequest) over HttpClient. A request is answered when it is made; the
 // coroutine that yields it resumes the next frame. The setting GAME_SERVER (the servers' stand-in, e.g.
 // http://127.0.0.1:5080) is used as the HTTP proxy, so the hosts the scripts name reach it and nothing outside.
 using System;
@@ -40,3 +40,37 @@ namespace UnityEngine
         public byte[] GetRawTextureData() => data;
     }
 }
+
+namespace UnityEngine.Networking
+{
+    public class UnityWebRequest
+    {
+        string method, url, body;
+        public DownloadHandler downloadHandler = new DownloadHandler();
+        public string error;
+        public long responseCode;
+
+        public static UnityWebRequest Get(string uri) => new UnityWebRequest { method = "GET", url = uri };
+        public static UnityWebRequest Put(string uri, string bodyData) => new UnityWebRequest { method = "PUT", url = uri, body = bodyData };
+        public static UnityWebRequest Post(string uri, string postData) => new UnityWebRequest { method = "POST", url = uri, body = postData };
+        public static UnityWebRequest Delete(string uri) => new UnityWebRequest { method = "DELETE", url = uri };
+
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            (responseCode, downloadHandler.text, _, error) = Http.Send(method, url, body);
+            return new UnityWebRequestAsyncOperation();
+        }
+    }
+
+    public class DownloadHandler
+    {
+        public string text;
+    }
+
+    public class UnityWebRequestAsyncOperation : YieldInstruction { }
+}
+
+// Namespaces RoomView imports; nothing of theirs is used.
+namespace Facebook.Unity { internal class Unused { } }
+namespace Facebook.MiniJSON { internal class Unused { } }
+namespace Win { internal class Unused { } }
