@@ -30,9 +30,10 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void EachLevelShowsItsStarsAndTheLastUnlockedGlows()
+    public void EachLevelShowsItsStarsAndTheLastUnlockedGlowsAndAStoredLevelOneOfTwoStays()
     {
         Scenes.Menu m = Load(("tn1", 2), ("tn2", 2), ("tn3", 2), ("estrellasGanadasN1", 3), ("estrellasGanadasN2", 1), ("estrellasGanadasN3", 2), ("estrellasGanadasN5", 3));
+        Assert.Equal(2, PlayerPrefs.GetInt("tn1"));
         Assert.Equal(new[] { "nivel1Estrellas", "estrellaGris", "estrellaGris", "estrellaGris" }, Show(m.levels.nivel1));
         Assert.Equal(new[] { "nivel2Activo", "estrellaDorada", "estrellaGris", "estrellaGris" }, Show(m.levels.nivel2));
         Assert.Equal(new[] { "nivel3Activo", "estrellaDorada", "estrellaDorada", "estrellaGris" }, Show(m.levels.nivel3));
@@ -41,14 +42,6 @@ public class MenuTests : EngineTest
         Assert.Equal("nivel5Bloqueado", Show(m.levels.nivel5)[0]);
         Assert.True(m.levels.resplandores[3].enabled);
         Assert.Equal(1, m.levels.resplandores.Count(r => r.enabled));
-    }
-
-    [Fact]
-    public void StoredLevelOneOfTwoIsNotDowngraded()
-    {
-        Scenes.Menu m = Load(("tn1", 2));
-        Assert.Equal(2, PlayerPrefs.GetInt("tn1"));
-        Assert.Equal("nivel2Activo", Show(m.levels.nivel2)[0]);
     }
 
     [Fact]
