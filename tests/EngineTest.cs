@@ -34,8 +34,8 @@ public abstract class EngineTest : IDisposable
 
     public virtual void Dispose()
     {
-        server?.StopAsync().Wait();
         if (scene != null) UnityEngine.Object.Destroy(scene);
         Time.Step();
+        server?.StopAsync().Wait();
     }
 }
