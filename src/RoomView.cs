@@ -286,7 +286,7 @@ public class RoomView : MonoBehaviour, IChatView
         Parameter parameter0 = new Parameter("SenderMemberId", Singleton<ChatController>.main.myUserIDchat);
         Parameter parameter1 = new Parameter("ChatId", Singleton<ChatController>.main.actualRoom.ChatId);
         // Only the request carries the escaped text. The card and history keep the text as typed.
-        Parameter parameter2 = new Parameter("text", Uri.EscapeUriString(_text));
+        Parameter parameter2 = new Parameter("text", Uri.EscapeDataString(_text));
         List<Parameter> listaParametro = new List<Parameter>();
         listaParametro.Add(parameter0);
         listaParametro.Add(parameter1);
@@ -300,7 +300,6 @@ public class RoomView : MonoBehaviour, IChatView
             {
                 InstantiateCard(cardLocalPrefab, _text, Singleton<ChatController>.main.me);
                 File.AppendAllText(folder + "/history.json", CreateObjectLocalAndTRansformToJson(_text));
-                inputF.text = string.Empty;
                 buttonSend.interactable = true;
             }
             else

@@ -68,12 +68,12 @@ public class ChatTests : EngineTest
     public void SendingPostsTheMessageThenDrawsAndSavesIt()
     {
         Scenes.Chat c = Open();
-        c.room.inputF.text = "hola Luis";
+        c.room.inputF.text = "pan & vino";
         c.room.buttonSend.onClick.Invoke();
-        Assert.Contains("hola Luis", Call("PUT", "Messages?ChatId=1001&Receiver=6"));
+        Assert.Contains("pan & vino", Call("PUT", "Messages?ChatId=1001&Receiver=6"));
         Time.Step();
-        Assert.Equal(new[] { "Ana: hola Luis" }, Cards(c));
-        Assert.Contains("\"Text\":\"hola Luis\"", History);
+        Assert.Equal(new[] { "Ana: pan & vino" }, Cards(c));
+        Assert.Contains("\"Text\":\"pan & vino\"", History);
         Assert.True(c.room.buttonSend.interactable);
     }
 
