@@ -27,7 +27,7 @@ public class RoomView : MonoBehaviour, IChatView
     public GameObject instructions;
     public TitleBtns titleBtns;
 
-    Rooms thisRomm;
+    Rooms thisRoom;
     private List<CardChat> cards = new List<CardChat>();                  // Todos los mensajes
     private List<Member> remoteMembers = new List<Member>();              //Para no estar preguntando el nombre de un interlocutor y pasarlo a la tarjeta cada vez que esté tan solo en el ID
     DirectoryInfo folder;
@@ -42,7 +42,7 @@ public class RoomView : MonoBehaviour, IChatView
             instructions.SetActive(true);
         }
         // ChatController.actualRoom must already be set to the room to open.
-        thisRomm = Singleton<ChatController>.main.actualRoom;
+        thisRoom = Singleton<ChatController>.main.actualRoom;
        
         CreateDirectoryToHistory();
         gameObject.SetActive(true);
@@ -68,7 +68,7 @@ public class RoomView : MonoBehaviour, IChatView
     /// </summary>
     private void GetRemoteMembers()
     {
-        Parameter parameter0 = new Parameter("ChatId", thisRomm.ChatId);
+        Parameter parameter0 = new Parameter("ChatId", thisRoom.ChatId);
         List<Parameter> listaParametro = new List<Parameter>();
         listaParametro.Add(parameter0);
 
@@ -93,7 +93,7 @@ public class RoomView : MonoBehaviour, IChatView
 
     private void CreateDirectoryToHistory()
     {
-        folder = new DirectoryInfo(Application.persistentDataPath + "/" + thisRomm.ChatId);
+        folder = new DirectoryInfo(Application.persistentDataPath + "/" + thisRoom.ChatId);
         if (!folder.Exists)
         {
             folder.Create();
@@ -103,8 +103,8 @@ public class RoomView : MonoBehaviour, IChatView
 
     public void SetTitleRoom()
     {
-        bool esYellow = thisRomm.ChatId == Singleton<ChatController>.main.muroAmarillo.ChatId;
-        title.text = esYellow ? thisRomm.DisplayName + " Tiro Amarillo" : thisRomm.DisplayName;
+        bool esYellow = thisRoom.ChatId == Singleton<ChatController>.main.muroAmarillo.ChatId;
+        title.text = esYellow ? thisRoom.DisplayName + " Tiro Amarillo" : thisRoom.DisplayName;
 
         // The yellow wall room hides the edit and exit buttons.
         titleBtns.SetStates(!esYellow, true, true);
@@ -115,7 +115,7 @@ public class RoomView : MonoBehaviour, IChatView
 
     private void ShowNewMessages()
     {
-        Parameter parameter0 = new Parameter("ChatId", thisRomm.ChatId);
+        Parameter parameter0 = new Parameter("ChatId", thisRoom.ChatId);
         Parameter parameter1 = new Parameter("Receiver", Singleton<ChatController>.main.myUserIDchat);
         List<Parameter> listaParametro = new List<Parameter>();
         listaParametro.Add(parameter0);
@@ -205,7 +205,7 @@ public class RoomView : MonoBehaviour, IChatView
             {
                 // Written before the command check. CLCH then runs through Invoke on a later
                 // frame, after the whole batch is saved.
-                File.AppendAllText(folder + "/history.json", CreateObjectRemotoAndTRansformToJson(m));
+                File.AppendAllText(folder + "/history.json", CreateObjectRemotoAndTransformToJson(m));
 
                 //Checking if this is a command instruction, not a text message.
                 CheckSystemCommand(m);
@@ -299,7 +299,7 @@ public class RoomView : MonoBehaviour, IChatView
             if (result == "\"Sucessfully\"")
             {
                 InstantiateCard(cardLocalPrefab, _text, Singleton<ChatController>.main.me);
-                File.AppendAllText(folder + "/history.json", CreateObjectLocalAndTRansformToJson(_text));
+                File.AppendAllText(folder + "/history.json", CreateObjectLocalAndTransformToJson(_text));
                 buttonSend.interactable = true;
             }
             else
@@ -325,7 +325,7 @@ public class RoomView : MonoBehaviour, IChatView
         }
     }
 
-    private string CreateObjectRemotoAndTRansformToJson(Messages _m)
+    private string CreateObjectRemotoAndTransformToJson(Messages _m)
     {
         string stringObj = string.Empty;
 
@@ -334,7 +334,7 @@ public class RoomView : MonoBehaviour, IChatView
         return "," + stringObj;
     }
 
-    private string CreateObjectLocalAndTRansformToJson(string _m)
+    private string CreateObjectLocalAndTransformToJson(string _m)
     {
         string stringObj = string.Empty;
 
@@ -374,7 +374,7 @@ public class RoomView : MonoBehaviour, IChatView
 
     private void DeleteMeFromThisRoom()
     {
-        Parameter parameter0 = new Parameter("ChatId", thisRomm.ChatId);
+        Parameter parameter0 = new Parameter("ChatId", thisRoom.ChatId);
         Parameter parameter1 = new Parameter("MemberId", Singleton<ChatController>.main.myUserIDchat);
 
         List<Parameter> listaParametro = new List<Parameter>();
@@ -439,7 +439,7 @@ public class RoomView : MonoBehaviour, IChatView
             btnEdit.onClick.AddListener(() =>
             {
                 Singleton<ChatController>.main.ActiveView(VIEW_CHAT.EDIT);
-                Singleton<ChatController>.main.SetLikeEdit(thisRomm);
+                Singleton<ChatController>.main.SetLikeEdit(thisRoom);
                 titleBtns.SettingsBtn.isOn = false;
             });
             btnExit.onClick.AddListener(() =>
@@ -458,7 +458,7 @@ public class RoomView : MonoBehaviour, IChatView
                         print("ELIGIO " + result);
                     }
                     Singleton<ChatController>.main.cp.gameObject.SetActive(false);
-                }, "¿Desea salir del grupo <b>" + thisRomm.DisplayName + "</b>?"));
+                }, "¿Desea salir del grupo <b>" + thisRoom.DisplayName + "</b>?"));
                 
             });
 
@@ -466,7 +466,7 @@ public class RoomView : MonoBehaviour, IChatView
             titleBtns.addMemberBtn.onClick.AddListener(() =>
             {
                 Singleton<ChatController>.main.ActiveView(VIEW_CHAT.EDIT);
-                Singleton<ChatController>.main.SetLikeEdit(thisRomm);
+                Singleton<ChatController>.main.SetLikeEdit(thisRoom);
                 print("JUEPUTA AQUI DEBE SALIR");
             });
 
