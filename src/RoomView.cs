@@ -327,20 +327,14 @@ public class RoomView : MonoBehaviour, IChatView
 
     private string CreateObjectRemotoAndTransformToJson(Messages _m)
     {
-        string stringObj = string.Empty;
-
         MessagesCreator cc = new MessagesCreator(_m.Receivers, _m.Sender, _m.Text, _m.IsFile);
-        stringObj = JsonUtility.ToJson(cc);
-        return "," + stringObj;
+        return "," + JsonUtility.ToJson(cc);
     }
 
     private string CreateObjectLocalAndTransformToJson(string _m)
     {
-        string stringObj = string.Empty;
-
         MessagesCreator cc = new MessagesCreator(new ChatsMembers(Singleton<ChatController>.main.actualRoom, Singleton<ChatController>.main.me), Singleton<ChatController>.main.myUserIDchat, _m, false);
-        stringObj = JsonUtility.ToJson(cc);
-        return "," + stringObj;
+        return "," + JsonUtility.ToJson(cc);
     }
 
     private string NameOfThisID(int _id)
