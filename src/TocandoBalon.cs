@@ -17,7 +17,7 @@ public class TocandoBalon : MonoBehaviour
     {
 
     }
-    IEnumerator ResetPosotion()
+    IEnumerator ResetPosition()
     {
         yield return new WaitForEndOfFrame();
         // Touching the ball reports the shot as failed, with Area.Normal.
@@ -34,7 +34,7 @@ public class TocandoBalon : MonoBehaviour
             if (!unavez)
             {
                 unavez = true;
-                StartCoroutine(ResetPosotion());
+                StartCoroutine(ResetPosition());
             }
 
         }
