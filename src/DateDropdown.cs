@@ -9,7 +9,7 @@ public class DateDropdown : MonoBehaviour
     public MaterialDropdown d_year;
 
     public int initAge;
-    private int finalAge;
+    private int finalYear;
     private int finalDay;
 
     void Start()
@@ -20,11 +20,11 @@ public class DateDropdown : MonoBehaviour
 
     private void CompleteYearDropdown()
     {
-        finalAge = System.DateTime.Now.Year;
+        finalYear = System.DateTime.Now.Year;
 
         // initAge is used as the earliest year. Years run from the current year down to initAge,
         // inclusive.
-        for (int i = finalAge; i >= initAge; i--)
+        for (int i = finalYear; i >= initAge; i--)
         {
             d_year.AddData(new OptionData(i.ToString(), null, () =>
             {
